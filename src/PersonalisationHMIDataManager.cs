@@ -249,7 +249,7 @@ namespace Nano3Personalisation
 
                         if ((Attr = Itm.GetAttribute(PersonalisationCte.GetAttributeMyMenu())) != null)
                         {
-                            HMINode swapNode = null;
+                            HMINode rankNode = null;
                             if (!string.IsNullOrEmpty(Attr.AsString()))
                             {
                                 Int32 val = 0;
@@ -259,10 +259,10 @@ namespace Nano3Personalisation
                                     // the MyMenu root are kept, and they get consecutive positions
                                     // starting at 0. Entries are appended to m_MyMenuList without
                                     // clearing it first, so a second call adds them again.
-                                    swapNode = m_RootMyMenu.FindHMI(val);
-                                    if (swapNode != null)
+                                    rankNode = m_RootMyMenu.FindHMI(val);
+                                    if (rankNode != null)
                                     {
-                                        HMIData ParamStatus = swapNode.ParamStatusPty;
+                                        HMIData ParamStatus = rankNode.ParamStatusPty;
                                         ParamStatus.AddInMyMenu(ipos++);
                                         m_MyMenuList.Add(ParamStatus);
                                     }
@@ -402,19 +402,19 @@ namespace Nano3Personalisation
 
                     // A parameter without the HMI ident attribute still gets a placeholder node,
                     // but it is not checked for sharing and not recorded as a leaf.
-                    HMINode TestNode = new HMINode("Default");
+                    HMINode ParamNode = new HMINode("Default");
                     if ((Attr2 = Itm.GetAttribute(PersonalisationCte.GetAttributeIdentHMI())) != null)
                     {
-                        TestNode.SetHMIParam(Itm); // conf 0 hmi
+                        ParamNode.SetHMIParam(Itm); // conf 0 hmi
                         // Call GetParameter using only the param id  and not the path, it s not nescessary to do a temp hmi conf info
-                        TestNode.SetParameters(ParameterTool.GetParameter(PersonalisationCte.GetConfigurationConf0(), Attr2.AsString(), kernel));
-                        TestNode.Text = HMIData.BuildMyMenuText(TestNode.ParamStatusPty);
+                        ParamNode.SetParameters(ParameterTool.GetParameter(PersonalisationCte.GetConfigurationConf0(), Attr2.AsString(), kernel));
+                        ParamNode.Text = HMIData.BuildMyMenuText(ParamNode.ParamStatusPty);
 
                         // This must run while leaves are being added, because a node is compared
                         // only with leaves already in m_LeafList.
-                        CheckSharedElement(TestNode);
+                        CheckSharedElement(ParamNode);
                     }
-                    ParentRoot.Nodes.Add(TestNode);
+                    ParentRoot.Nodes.Add(ParamNode);
                 }
             }
 
