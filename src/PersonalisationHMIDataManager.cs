@@ -88,7 +88,7 @@ namespace Nano3Personalisation
             {
                 IAttribute valRank = null;
 
-                System.Collections.Generic.IList<IParameter> listParamHMI = configHmi.GetParameters();
+                IList<IParameter> listParamHMI = configHmi.GetParameters();
 
                 for (int i = 0; i < listParamHMI.Count; i++)
                 {
