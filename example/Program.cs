@@ -5,7 +5,7 @@ using Nano3Personalisation;
 namespace Example
 {
     /// <summary>
-    /// The host's part: loads the data model into the kernel, builds the HMI trees and prints them.
+    /// A console host: loads the data model into the kernel, builds the HMI trees and prints them.
     /// </summary>
     public static class Program
     {

@@ -10,8 +10,8 @@ using Xunit;
 namespace Nano3Personalisation.Tests
 {
     /// <summary>
-    /// The jobs of PersonalisationHMIDataManager, joined as the host joins it, on a temporary copy
-    /// of the sample data model.
+    /// Tests of PersonalisationHMIDataManager, used as the host uses it, on a temporary copy of
+    /// the sample data model.
     /// </summary>
     public class PersonalisationHMIDataManagerTests : IDisposable
     {
@@ -59,7 +59,7 @@ namespace Nano3Personalisation.Tests
             return ParameterTool.GetAttribute(config, paramId, attribute, m_Kernel).AsString();
         }
 
-        #region Jobs
+        #region Operations
 
         [Fact]
         public void Build_GivesSortedTreeWithMenuNamesAndSharedLeaves()
